@@ -39,8 +39,7 @@ namespace UnityEngine
             foreach (Waiting w in waiting.ToArray())
             {
                 w.left -= Time.deltaTime;
-                // The margin keeps float rounding from adding a frame to a wait.
-                if (w.left <= 1e-4f && w.owner.gameObject.activeSelf)
+                if (w.left <= 0 && w.owner.gameObject.activeSelf)
                 {
                     waiting.Remove(w);
                     w.owner.StartCoroutine(w.routine);
