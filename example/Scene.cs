@@ -95,7 +95,7 @@ public class Scene
         return game.score.text + " | " + game.miss.text + " | ball " + Colour() + " | spin " + ball.transform.eulerAngles.z
             + " | life " + PlayerPrefs.GetInt("life") + " | Highscore " + PlayerPrefs.GetInt("Highscore")
             + " | destroyed " + ball.transform.GetChild(0).gameObject.activeSelf + " | restart " + game.restart.gameObject.activeSelf
-            + " | chance panel " + canvas.transform.GetChild(6).gameObject.activeSelf + " | music " + music.isPlaying;
+            + " | panel " + canvas.transform.GetChild(6).gameObject.activeSelf + " | music " + music.isPlaying;
     }
 
     public static void Main()
