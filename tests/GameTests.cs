@@ -128,6 +128,7 @@ public class GameTests
         Engine.Frame(0.1f);
         Assert.Equal(1, Time.timeScale);
         Assert.True(s.music.isPlaying);
+        Assert.Equal(3, s.game.count);
         s.Pass(s.Colour());
         s.Enter();
         Assert.False(Destroyed(s));
