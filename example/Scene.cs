@@ -94,8 +94,20 @@ public class Scene
     {
         return game.score.text + " | " + game.miss.text + " | ball " + Colour() + " | spin " + ball.transform.eulerAngles.z
             + " | life " + PlayerPrefs.GetInt("life") + " | Highscore " + PlayerPrefs.GetInt("Highscore")
-            + " | destroyed " + ball.transform.GetChild(0).gameObject.activeSelf + " | restart " + game.restart.gameObject.activeSelf
-            + " | panel " + canvas.transform.GetChild(6).gameObject.activeSelf + " | music " + music.isPlaying;
+            + " | destroyed " + Destroyed() + " | restart " + Shown(0) + " | panel " + Shown(6) + " | music " + music.isPlaying;
+    }
+
+    /// <summary>
+    /// Whether the ball's destroy effect shows, as it does once the ball is destroyed.
+    /// </summary>
+    public bool Destroyed()
+    {
+        return ball.transform.GetChild(0).gameObject.activeSelf;
+    }
+
+    public bool Shown(int child)
+    {
+        return canvas.transform.GetChild(child).gameObject.activeSelf;
     }
 
     public static void Main()
@@ -105,14 +117,13 @@ public class Scene
         while ((line = Console.ReadLine()) != null)
         {
             string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            float seconds = 0;
             switch (w.Length == 0 ? "" : w[0] + w.Length)
             {
                 case "enter1": s.Enter(); break;
                 case "pass2": s.Pass(w[1]); break;
                 case "yes1": s.holder.SendMessage("yesbtnclickup"); break;
                 case "no1": s.holder.SendMessage("nobtnclickup"); break;
-                case "wait2" when float.TryParse(w[1], out seconds): Wait(seconds); break;
+                case "wait2" when float.TryParse(w[1], out float seconds): Wait(seconds); break;
                 default: Console.WriteLine("commands: enter | pass red/green/blue | yes | no | wait SECONDS"); continue;
             }
             Console.WriteLine(s.State());

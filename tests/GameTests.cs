@@ -27,16 +27,6 @@ public class GameTests
         s.Enter();
     }
 
-    static bool Shown(Scene s, int child)
-    {
-        return s.canvas.transform.GetChild(child).gameObject.activeSelf;
-    }
-
-    static bool Destroyed(Scene s)
-    {
-        return s.ball.transform.GetChild(0).gameObject.activeSelf;
-    }
-
     [Fact]
     public void RunStartsWithMusicWhileSoundIsOn()
     {
@@ -91,10 +81,10 @@ public class GameTests
         s.Pass("red");
         Assert.False(s.ball.GetComponent<SpriteRenderer>().enabled);
         Assert.Equal(RigidbodyType2D.Static, s.ball.GetComponent<Rigidbody2D>().bodyType);
-        Assert.True(Destroyed(s));
+        Assert.True(s.Destroyed());
         Assert.Equal(0, PlayerPrefs.GetInt("life"));
         Scene.Wait(2);
-        Assert.True(Shown(s, 0));
+        Assert.True(s.Shown(0));
         Assert.Equal(1, PlayerPrefs.GetInt("Highscore"));
         s = Scene.Build();
         s.Pass("blue");
@@ -107,13 +97,13 @@ public class GameTests
     {
         Scene s = New();
         MissThree(s);
-        Assert.True(Shown(s, 6));
+        Assert.True(s.Shown(6));
         Assert.Equal(0, Time.timeScale);
         s = New();
         PlayerPrefs.SetInt("chance", 0);
         MissThree(s);
         Assert.Equal("Miss: 03/03", s.game.miss.text);
-        Assert.True(Destroyed(s));
+        Assert.True(s.Destroyed());
     }
 
     [Fact]
@@ -123,7 +113,7 @@ public class GameTests
         MissThree(s);
         s.holder.SendMessage("yesbtnclickup");
         Assert.Equal(0, PlayerPrefs.GetInt("chance"));
-        Assert.False(Shown(s, 6));
+        Assert.False(s.Shown(6));
         Assert.False(s.music.isPlaying);
         Engine.Frame(0.1f);
         Assert.Equal(1, Time.timeScale);
@@ -131,8 +121,8 @@ public class GameTests
         Assert.Equal(3, s.game.count);
         s.Pass(s.Colour());
         s.Enter();
-        Assert.False(Destroyed(s));
-        Assert.False(Shown(s, 6));
+        Assert.False(s.Destroyed());
+        Assert.False(s.Shown(6));
     }
 
     [Fact]
@@ -142,8 +132,8 @@ public class GameTests
         MissThree(s);
         s.holder.SendMessage("nobtnclickup");
         Assert.Equal(1, Time.timeScale);
-        Assert.False(Shown(s, 6));
-        Assert.True(Destroyed(s));
+        Assert.False(s.Shown(6));
+        Assert.True(s.Destroyed());
     }
 
     [Fact]
