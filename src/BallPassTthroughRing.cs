@@ -180,35 +180,35 @@ public class BallPassTthroughRing : MonoBehaviour
             if (colorchange)
             {
                 colorchange = false;
-                // ballcolor takes the colour from the ring's tag and ringcolor the colour of the
+                // ringcolor takes the colour from the ring's tag and ballcolor the colour of the
                 // ball's current sprite. Both stay clear when nothing matches.
                 Color ballcolor = Color.clear;
                 Color ringcolor = Color.clear;
 
                 if (other.tag == "blue_ring")
                 {
-                    ballcolor = Color.blue;
+                    ringcolor = Color.blue;
                 }
                 else if (other.tag == "red_ring")
                 {
-                    ballcolor = Color.red;
+                    ringcolor = Color.red;
                 }
                 else if (other.tag == "green_ring")
                 {
-                    ballcolor = Color.green;
+                    ringcolor = Color.green;
                 }
                 // ballSprites must be ordered red, green, blue to match these checks.
                 if (ball.GetComponent<SpriteRenderer>().sprite == ballSprites[0])
                 {
-                    ringcolor = Color.red;
+                    ballcolor = Color.red;
                 }
                 else if (ball.GetComponent<SpriteRenderer>().sprite == ballSprites[1])
                 {
-                    ringcolor = Color.green;
+                    ballcolor = Color.green;
                 }
                 else if (ball.GetComponent<SpriteRenderer>().sprite == ballSprites[2])
                 {
-                    ringcolor = Color.blue;
+                    ballcolor = Color.blue;
                 }
                 if (life == 1)
                 {
@@ -229,7 +229,7 @@ public class BallPassTthroughRing : MonoBehaviour
                         }
                         // Rerolls until the new colour differs from the ring just passed. This
                         // loops forever unless a sprite of another colour exists.
-                        while (previouscolor == ballcolor)
+                        while (previouscolor == ringcolor)
                         {
                             previousimage = ballSprites[Random.Range(0, ballSprites.Length)];
                             if (previousimage == ballSprites[0])
