@@ -21,9 +21,9 @@ public class BallPassTthroughRing : MonoBehaviour
     public int highscore;
     public GameObject ball;
     public GameObject mainring;
-    Color previouscolor;
+    Color newcolor;
     Color nextcolor, nextcolor1;
-    Sprite previousimage, nextimage, nextimage1;
+    Sprite newimage, nextimage, nextimage1;
     public Canvas gameplaycanvas;
     float manage,manage1;
     public Canvas button;
@@ -214,35 +214,35 @@ public class BallPassTthroughRing : MonoBehaviour
                 {
                     if (ringcolor == ballcolor)
                     {
-                        previousimage = ballSprites[Random.Range(0, ballSprites.Length)];
-                        if (previousimage == ballSprites[0])
+                        newimage = ballSprites[Random.Range(0, ballSprites.Length)];
+                        if (newimage == ballSprites[0])
                         {
-                            previouscolor = Color.red;
+                            newcolor = Color.red;
                         }
-                        else if (previousimage == ballSprites[1])
+                        else if (newimage == ballSprites[1])
                         {
-                            previouscolor = Color.green;
+                            newcolor = Color.green;
                         }
-                        else if (previousimage == ballSprites[2])
+                        else if (newimage == ballSprites[2])
                         {
-                            previouscolor = Color.blue;
+                            newcolor = Color.blue;
                         }
                         // Rerolls until the new colour differs from the ring just passed. This
                         // loops forever unless a sprite of another colour exists.
-                        while (previouscolor == ringcolor)
+                        while (newcolor == ringcolor)
                         {
-                            previousimage = ballSprites[Random.Range(0, ballSprites.Length)];
-                            if (previousimage == ballSprites[0])
+                            newimage = ballSprites[Random.Range(0, ballSprites.Length)];
+                            if (newimage == ballSprites[0])
                             {
-                                previouscolor = Color.red;
+                                newcolor = Color.red;
                             }
-                            else if (previousimage == ballSprites[1])
+                            else if (newimage == ballSprites[1])
                             {
-                                previouscolor = Color.green;
+                                newcolor = Color.green;
                             }
-                            else if (previousimage == ballSprites[2])
+                            else if (newimage == ballSprites[2])
                             {
-                                previouscolor = Color.blue;
+                                newcolor = Color.blue;
                             }
                         }
                         // Cancels the increment added when the ball entered this ring group.
@@ -255,7 +255,7 @@ public class BallPassTthroughRing : MonoBehaviour
                         {
                             passring.Play();
                         }
-                        ball.GetComponent<SpriteRenderer>().sprite = previousimage;
+                        ball.GetComponent<SpriteRenderer>().sprite = newimage;
                         manage =other.transform.position.x + 5;
                         flag = false;
                         scoretext = scoretext + 1;
