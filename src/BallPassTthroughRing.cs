@@ -25,7 +25,7 @@ public class BallPassTthroughRing : MonoBehaviour
     Color nextcolor, nextcolor1;
     Sprite newimage, nextimage, nextimage1;
     public Canvas gameplaycanvas;
-    float manage,manage1;
+    float flagresetx,manage1;
     public Canvas button;
     public Button restart;
     public Text score;
@@ -62,7 +62,7 @@ public class BallPassTthroughRing : MonoBehaviour
             ball.transform.Rotate(0, 0, -120 * Time.deltaTime);
         }
         // Becomes true again once the ball is 5 units past the last ring it passed.
-        if (transform.position.x>=manage && life==1)
+        if (transform.position.x>=flagresetx && life==1)
         {
             flag = true;
         }
@@ -256,7 +256,7 @@ public class BallPassTthroughRing : MonoBehaviour
                             passring.Play();
                         }
                         ball.GetComponent<SpriteRenderer>().sprite = newimage;
-                        manage =other.transform.position.x + 5;
+                        flagresetx =other.transform.position.x + 5;
                         flag = false;
                         scoretext = scoretext + 1;
                         // Pads single digits, so 7 shows as "Score : 07".
